@@ -1,0 +1,180 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using MobileApp.Core.DataLayer.Abstraction;
+using MobileApp.Core.Models;
+using Newtonsoft.Json;
+
+namespace MobileApp.Core.DataLayer
+{
+    /// <summary>
+    /// Builds the request URL and query parameters for each web API call and hands them to the REST
+    /// service.
+    /// </summary>
+    public class NetworkDataProvider : INetworkDataProvider
+    {
+        IRestService restService;
+
+        public NetworkDataProvider(IRestService restService)
+        {
+            this.restService = restService;
+        }
+
+        public Task<InitalResult> GetAppTokenAsync()
+        {
+            return restService.GetAsync<InitalResult>(GetURL("melleTixApi/api/HandShake/GenerateUniqueId"));
+        }
+
+        public Task SendAppInformationAsync(AppInfo appInfo)
+        {
+            var initiateHandShakeRequest = new HandShakeRequest
+            {
+                DeviceCategory = appInfo.DeviceOS,
+                PushNotificationToken = string.IsNullOrWhiteSpace(appInfo.PushToken)?null: appInfo.PushToken,  
+                The99DeviceUniqueId = appInfo.AppToken,
+                UserToken = null
+            };
+
+            return restService.PostAsync<string>(GetURL("melleTixApi/api/HandShake/InitiateHandShaking"), initiateHandShakeRequest);
+        }
+
+        public Task<AppResourceResult> GetAppResourcesAsync()
+        {
+            return restService.GetAsync<AppResourceResult>(GetURL("melleTixApi/api/Home/GetResources"));
+        }
+
+        public Task<List<LoyaltyInfo>> GetCouponDetailsAsync(string downloadDate, int offset, int count)
+        {
+            var param = new Dictionary<string, string>
+            {
+                {"date", downloadDate },
+                {"offset",offset.ToString() },
+                {"count",count.ToString() }
+            };
+
+
+            return restService.GetAsyncWithParameter<List<LoyaltyInfo>>(GetURL("melleTixApi/api/Coupon/GetCouponDetails"), param);
+        }
+
+        public Task SaveCustomerMessageAsync(ContactUsRequest contactUsRequest)
+        {
+            return restService.PostAsync<string>(GetURL("melleTixApi/ContactUs/SendContactUsMessage"), contactUsRequest);
+        }
+
+
+        public Task<List<ContactStore>> GetCustomerStoresAsync()
+        {
+            return restService.GetAsync<List<ContactStore>>(GetURL("melleTixApi/api/Store/GetStoreLocation"));
+        }
+
+        public Task<List<Stores>> GetNearByStore(GeoLocation location)
+        {
+
+            var param = new Dictionary<string, string>
+            {
+                {"lat", location.Latitude.ToString() },
+                {"lng", location.Longitude.ToString() }
+                
+            };
+
+
+            return restService.GetAsyncWithParameter<List<Stores>>(GetURL("findastoreapi/stor-locator"), param);
+        }
+
+        public Task<List<Stores>> GetClosestStores(GeoLocation location)
+        {
+            var param = new Dictionary<string, string>
+            {
+                {"lat", location.Latitude.ToString() },
+                {"lng", location.Longitude.ToString() }
+
+            };
+
+
+            return restService.GetAsyncWithParameter<List<Stores>>(GetURL("findastoreapi/stores/nearbi"), param);
+
+        }
+
+        public Task<List<Stores>> GetStoreAttributes()
+        {
+           return restService.GetAsync<List<Stores>>(GetURL("findastoreapi/store-attributes-list"));
+        }
+
+        public Task<List<Stores>> GetStoresInVisibleArea(GeoLocation userLocation,GeoLocation centerLocation,double north,double south,double east,double west)
+        {
+            var param = new Dictionary<string, string>
+            {
+                
+                {"mapCenterLat", centerLocation.Latitude.ToString() },
+                {"mapCenterLong", centerLocation.Longitude.ToString() },
+                {"userLat", userLocation.Latitude.ToString() },
+                {"userLong", userLocation.Longitude.ToString() },
+                {"south", south.ToString() },
+                {"west", west.ToString() },
+                {"north", north.ToString() },
+                {"east", east.ToString() },
+
+            };
+            // Uses the same endpoint as GetNearByStore; only the bounding box and map-centre
+            // parameters differ.
+            return restService.GetAsyncWithParameter<List<Stores>>(GetURL("findastoreapi/stor-locator"), param);
+        }
+
+        public Task<List<NotificationItem>> GetNotifications(string downloadDate)
+        {
+
+            var param = new Dictionary<string, string>
+            {
+                {"date", downloadDate }
+                
+            };
+            // This path starts with a slash, so together with the base URL it produces a double
+            // slash.
+            return restService.GetAsyncWithParameter<List<NotificationItem>>(GetURL("/melleTixApi/api/Notification/GetPushNotifications"),param );
+        }
+
+         /// <summary>
+         /// Every path is appended to one fixed base address.
+         /// </summary>
+         private string GetURL(string api)
+        {
+            return "https://loyaltyapi.example/" + api;
+         }
+
+        public Task<List<SeasonalDeals>> GetSeasonalDeals(int offset, int count)
+        {
+            var param = new Dictionary<string, string>
+            {
+
+                {"offset", offset.ToString() },
+                {"count", count.ToString() },
+
+            };
+            return restService.GetAsyncWithParameter<List<SeasonalDeals>>(GetURL("melleTixApi/api/Coupon/GetSeasonalDeals"), param);
+
+        }
+
+        public Task<List<WeeklyDeals>> GetWeeklyDeals(int offset, int count)
+        {
+            var param = new Dictionary<string, string>
+            {
+                {"offset", offset.ToString() },
+                {"count", count.ToString() }
+            };
+            return restService.GetAsyncWithParameter<List<WeeklyDeals>>(GetURL("melleTixApi/api/Coupon/GetWeeklyDeals"), param);
+        }
+
+        public Task<List<LoyaltyInfo>> GetWalletCouponsAsync(string lastDownloadDate)
+        {
+            var param = new Dictionary<string, string>
+            {
+                { "date",lastDownloadDate }
+            };
+            return restService.GetAsyncWithParameter<List<LoyaltyInfo>>(GetURL("melleTixApi/api/Coupon/GetWalletCouponDetails"), param);
+        }
+
+        public Task<ContactUsDetails> GetContactDetails()
+        {
+            return restService.GetAsync<ContactUsDetails>(GetURL("melleTixApi/ContactUs/GetContactUsDetails"));
+        }
+    }
+}

@@ -6,6 +6,8 @@ using Android.Widget;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(_melleTix.MobileApp.EditorCustomRenderer), typeof(EditorRendererAndroid))]
+
 namespace _melleTix.MobileApp.Droid
 {
     /// <summary>

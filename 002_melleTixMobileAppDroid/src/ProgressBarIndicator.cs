@@ -2,6 +2,8 @@ using System;
 using AndroidHUD;
 using Xamarin.Forms;
 
+[assembly: Dependency(typeof(_melleTix.MobileApp.Droid.ProgressBarIndicator))]
+
 namespace _melleTix.MobileApp.Droid
 {
     /// <summary>

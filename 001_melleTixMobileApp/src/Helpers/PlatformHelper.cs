@@ -1,5 +1,4 @@
 using System;
-using _melleTix.MobileApp.DependencyServices;
 using MobileApp.Core.Helpers.Abstraction;
 using System.Threading.Tasks;
 using Xamarin.Essentials;

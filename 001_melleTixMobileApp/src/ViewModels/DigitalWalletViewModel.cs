@@ -5,7 +5,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using _melleTix.MobileApp.Views;
 using Rg.Plugins.Popup.Services;
-using MobileApp.Core.GeneratedProcess;
 using Rg.Plugins.Popup.Events;
 using Xamarin.Forms;
 

@@ -117,6 +117,7 @@ namespace _melleTix.MobileApp.ViewModels
           
             iprogressBarIndicator = DependencyService.Get<IProgressBarIndicator>();
             helper = new PlatformHelper();
+            BusinessFacade.Instance.BusinessFacadeCallBack = this;
         }
 
        

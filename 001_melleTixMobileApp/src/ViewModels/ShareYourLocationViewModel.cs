@@ -1,5 +1,3 @@
-using _melleTix.MobileApp.BO;
-using _melleTix.MobileApp.BO.Response;
 using MobileApp.Core;
 using MobileApp.Core.Helpers.Abstraction;
 using System;

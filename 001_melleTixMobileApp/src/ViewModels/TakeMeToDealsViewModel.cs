@@ -1,6 +1,4 @@
 using System;
-using _melleTix.MobileApp.BO;
-using _melleTix.MobileApp.BO.Response;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

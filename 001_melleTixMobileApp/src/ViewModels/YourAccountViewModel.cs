@@ -1,7 +1,6 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Essentials;
-using _melleTix.MobileApp.DependencyServices;
 
 
 namespace _melleTix.MobileApp.ViewModels

@@ -1,11 +1,8 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using _melleTix.MobileApp.Models;
-using _melleTix.MobileApp.Services;
 using Xamarin.Essentials;
 using ZXing.Net.Mobile.Forms;
 using _melleTix.MobileApp.ViewModels;
-using _melleTix.MobileApp.Popup;
 using FFImageLoading.Forms;
 
 using System.Runtime.CompilerServices;

@@ -2,117 +2,17 @@ using System;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using _melleTix.Core.ViewModels;
 using _melleTix.MobileApp.ViewModels;
 using _melleTix.MobileApp.Views.Converters;
 using Microsoft.AppCenter.Analytics;
 using FFImageLoading.Forms;
 using FFImageLoading;
-using FFImageLoading.Cache;
-using FFImageLoading.Transformations;
-using GridsAndImagesReordering;
 
 
 namespace _melleTix.MobileApp.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class HomePage : BasePage
     {
-        /// <summary>
-        /// Asks CarouselItemCollection to show a prompt of the given type over the area
-        /// selectedView occupies. Any exception from measuring or displaying is swallowed, so a
-        /// failed prompt never reaches the caller.
-        /// </summary>
-        void DisplayPrompt (View selectedView, PromptType promptType)
-        {
-            try
-            {
-                Point relativePoint = selectedView.Location;
-                // Bounds are built from Location plus the view's current size, so a view that has
-                // not been laid out yet gives a zero-sized rectangle.
-                Rectangle relativeBounds = new Rectangle(relativePoint, selectedView.Bounds.Size);
-                CarouselItemCollection.DisplayPrompt(relativeBounds, promptType);
-
-            }
-            catch (Exception)
-            {
-            }
-        }
-
-        private void ExpandFAQ_Tapped(object sender, EventArgs e)
-        {
-            Analytics.TrackEvent("ExpandFAQ_Tapped");
-            FAQActivityIndicator.IsRunning = true;
-            faqView.VerticallyCenter = false;
-            // These handlers are added on every tap and never removed here, so repeated taps stack
-            // duplicate SetrintView and RepositionUpperView calls on each location change.
-            faqView.LocationChanged += SetrintView;
-            bestSellerView.LocationChanged += RepositionUpperView;
-            // The 5 is subtracted from the container height, e.g. a 600-unit container gives a
-            // 595-unit FAQ view.
-            faqView.HeightRequest = gridConatinerFAQ.Height - 5;
-        }
-        void ExpandBestSellers_Tapped(Object sender, EventArgs e)
-        {
-            // The cast throws InvalidCastException unless _viewModel is a HomePageViewModel.
-            var vm = (HomePageViewModel)_viewModel;
-            vm.IsBestSellerViewExpanded = true;
-            ((HomePage)Parent.Parent.Parent).NavigationPage.Navigation.PushAsync(new BestSellersPage());
-        }
-
-        private void CollapseFAQ_Tapped(object sender, EventArgs e)
-        {
-
-
-            ((HomePage)Parent.Parent.Parent).NavigationPage.Navigation.PushAsync(new FaqPage());
-            // The indicator stays running until the back button raises BackTappedEvent and
-            // DoFAQTasks stops it.
-            FAQActivityIndicator.IsRunning = true;
-            ((HomePage)Parent.Parent.Parent).NavigationBar.backButton.BackTappedEvent += DoFAQTasks;
-        }
-
-        /// <summary>
-        /// Casts whatever page is on top of the navigation stack, so this throws unless a FaqPage
-        /// is currently shown.
-        /// </summary>
-        public FaqPage GetFaqPage()
-        {
-            return (FaqPage)((HomePage)Parent.Parent.Parent).NavigationPage.CurrentPage;
-
-        }
-        void DoFAQTasks(object sender,EventArgs e)
-        {
-            FAQActivityIndicator.IsRunning = false;
-        }
-        /// <summary>
-        /// Gives the moved view the X, width and height of bestSellerView while keeping its own Y,
-        /// then applies the shared background color.
-        /// </summary>
-        void SetrintView(object sender, EventArgs e)
-        {
-            Rectangle rectangle = new Rectangle();
-            rectangle.X = bestSellerView.X;
-            rectangle.Y = ((View)sender).Y;
-            rectangle.Width = bestSellerView.Width;
-            rectangle.Height = bestSellerView.Height;
-            ((View)sender).Layout(rectangle);
-            faqView.BackgroundColor = (Color)Application.Current.Resources["CommonViewBackgroundColor"];
-        }
-
-        /// <summary>
-        /// Keeps the moved view's X and size but lines its top up with lastUpdatedPriceView.
-        /// </summary>
-        void RepositionUpperView(object sender, EventArgs e)
-        {
-            Rectangle rectangle = new Rectangle();
-            rectangle.X = ((VisualElement)sender).X;
-            rectangle.Y = lastUpdatedPriceView.Y;
-            rectangle.Width = ((VisualElement)sender).Width;
-            rectangle.Height = (((VisualElement)sender).Height);
-            ((VisualElement)sender).Layout(rectangle);
-            bestSellerView.BackgroundColor = (Color)Application.Current.Resources["CommonViewBackgroundColor"];
-        }
-
         object FindTemplateResource(string key)
         {
             // A key in this page's resources wins over the same key at application level.

@@ -18,6 +18,10 @@ namespace _melleTix.MobileApp.Views
         {
             InitializeComponent();
             viewModel = BindingContext as HomePageViewModel;
+            Rewards.ItemTemplate = new DataTemplate(new k { parentValues = new object[] { this } }.LoadDataTemplate);
+            WeeklyDealsList.ItemTemplate = CreateWeeklyDealsItemTemplate();
+            ContactSupportFaq.Content = CreateContactSupportTemplate();
+            PrivacyPolicyFaq.Content = CreatePrivacyPolicyTemplate();
         }
 
         /// <summary>
@@ -26,6 +30,14 @@ namespace _melleTix.MobileApp.Views
         void OnAppearing(object sender, System.EventArgs e)
         {
             viewModel.ProgressBarOnAppearing();
+        }
+
+        /// <summary>
+        /// Builds a rewards card; the card's bindings look names up in these elements.
+        /// </summary>
+        private sealed partial class k
+        {
+            internal object[] parentValues;
         }
     }
 }

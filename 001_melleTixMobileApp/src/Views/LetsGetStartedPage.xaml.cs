@@ -1,5 +1,4 @@
 using _melleTix.MobileApp.ViewModels;
-using _melleTix.MobileApp.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -133,11 +133,11 @@ namespace MobileApp.Core.DataLayer
         }
 
          /// <summary>
-         /// Every path is appended to one fixed base address.
+         /// Every path is appended to the base address of RestUrls.
          /// </summary>
          private string GetURL(string api)
         {
-            return "https://loyaltyapi.example/" + api;
+            return Helpers.RestUrls.BaseURL + api;
          }
 
         public Task<List<SeasonalDeals>> GetSeasonalDeals(int offset, int count)

@@ -4,9 +4,9 @@ namespace MobileApp.Core.Helpers
     {
         /// <summary>
         /// Every path below is relative to this base; it ends in a slash so the paths join without
-        /// one of their own.
+        /// one of their own. The LOYALTY_API_URL environment variable, read once, replaces it.
         /// </summary>
-        public const string BaseURL = "https://loyaltyappapi.example/";
+        public static readonly string BaseURL = System.Environment.GetEnvironmentVariable("LOYALTY_API_URL") ?? "https://loyaltyappapi.example/";
         /// <summary>
         /// Sent with each request as the service access key.
         /// </summary>

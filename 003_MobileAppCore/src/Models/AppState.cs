@@ -14,7 +14,8 @@ namespace MobileApp.Core.Models
     {
         NoActivation,
         InActive,
-        Active
+        Active,
+        Redeemed = Active
     }
     public enum NotificationStatus
     {

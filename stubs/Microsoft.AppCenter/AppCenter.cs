@@ -1,0 +1,52 @@
+// Stand-in for the App Center analytics service (Microsoft.AppCenter, .Analytics, .Crashes), which
+// cannot be reached from here: it writes what it is sent to the console.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+
+namespace Microsoft.AppCenter
+{
+    public static class AppCenter
+    {
+        static readonly Guid installId = Guid.NewGuid();
+
+        public static void Start(string appSecret, params Type[] services)
+        {
+            Console.WriteLine("[appcenter] start " + string.Join(", ", services.Select(service => service.Name)));
+        }
+
+        public static Task<Guid?> GetInstallIdAsync()
+        {
+            return Task.FromResult<Guid?>(installId);
+        }
+
+        internal static void Write(string kind, string name, IDictionary<string, string> properties)
+        {
+            var values = properties == null ? "" : string.Join(", ", properties.Select(item => item.Key + "=" + item.Value));
+            Console.WriteLine($"[appcenter] {kind} {name} {values}");
+        }
+    }
+}
+
+namespace Microsoft.AppCenter.Analytics
+{
+    public static class Analytics
+    {
+        public static void TrackEvent(string name, IDictionary<string, string> properties = null)
+        {
+            AppCenter.Write("event", name, properties);
+        }
+    }
+}
+
+namespace Microsoft.AppCenter.Crashes
+{
+    public static class Crashes
+    {
+        public static void TrackError(Exception exception, IDictionary<string, string> properties = null)
+        {
+            AppCenter.Write("error", exception.GetType().Name, properties);
+        }
+    }
+}

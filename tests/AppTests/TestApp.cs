@@ -1,0 +1,122 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
+using Android.OS;
+using Launcher;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace AppTests
+{
+    /// <summary>
+    /// One run of the app's world: the web API stand-in on a free loopback port with the tests'
+    /// data, the address setting pointed at it, a data folder of its own, and the main loop.
+    /// </summary>
+    public sealed class TestApp : IAsyncLifetime
+    {
+        public static LoyaltyData Api { get; private set; }
+        public static string DataFolder { get; private set; }
+        WebApplication server;
+
+        public async Task InitializeAsync()
+        {
+            DataFolder = Directory.CreateTempSubdirectory("melletix-tests-").FullName;
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataFolder);
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var url = $"http://127.0.0.1:{((IPEndPoint)listener.LocalEndpoint).Port}/";
+            listener.Stop();
+            Environment.SetEnvironmentVariable("LOYALTY_API_URL", url);
+            var dataFile = Path.Combine(DataFolder, "api-data.json");
+            File.WriteAllText(dataFile, TestData.Json());
+            server = LoyaltyApi.Build(new[] { "--urls", url, "--data", dataFile });
+            await server.StartAsync();
+            Api = server.Services.GetRequiredService<LoyaltyData>();
+            new Thread(Looper.Loop) { IsBackground = true }.Start();
+        }
+
+        public async Task DisposeAsync()
+        {
+            await server.StopAsync();
+            Looper.MainLooper.Quit();
+        }
+
+        /// <summary>
+        /// Starts the app as the launcher does, with the device online and answering yes.
+        /// </summary>
+        public static async Task<Page> Launch(bool firstLaunch = false, string pushToken = null)
+        {
+            var marker = Path.Combine(DataFolder, "versiontracking.launched");
+            if (firstLaunch && File.Exists(marker))
+                File.Delete(marker);
+            StandInDevice.NetworkAccess = NetworkAccess.Internet;
+            StandInDevice.LocationPermission = PermissionStatus.Granted;
+            StandInScreen.AlertAnswer = true;
+            await AndroidStart.Launch(pushToken ?? "token-" + Guid.NewGuid().ToString("N"));
+            return await OnMain(() => CurrentPage);
+        }
+
+        /// <summary>
+        /// Launches to the home page and waits until it has filled from the web API.
+        /// </summary>
+        public static async Task<Page> LaunchHome()
+        {
+            var page = await Launch();
+            var home = (_melleTix.MobileApp.ViewModels.HomePageViewModel)page.BindingContext;
+            await Eventually(() => home.RewardsList?.Count > 0 && home.WeeklyDealsList != null && home.SeasonalDealsList != null && !string.IsNullOrEmpty(home.Seasonalsavings));
+            return page;
+        }
+
+        public static Page CurrentPage => ((NavigationPage)Xamarin.Forms.Application.Current.MainPage).CurrentPage;
+
+        public static int StackDepth => ((NavigationPage)Xamarin.Forms.Application.Current.MainPage).Navigation.NavigationStack.Count;
+
+        public static Task<T> OnMain<T>(Func<T> action) => Device.InvokeOnMainThreadAsync(action);
+
+        public static Task OnMain(Action action) => Device.InvokeOnMainThreadAsync(action);
+
+        /// <summary>
+        /// Runs a command on the main thread, as a tap does.
+        /// </summary>
+        public static Task Tap(System.Windows.Input.ICommand command, object parameter = null) => OnMain(() => command.Execute(parameter));
+
+        /// <summary>
+        /// Waits, checking on the main thread, until the condition holds.
+        /// </summary>
+        public static async Task Eventually(Func<bool> condition, int seconds = 15)
+        {
+            for (var waited = 0; waited < seconds * 20; waited++)
+            {
+                if (await OnMain(condition))
+                    return;
+                await Task.Delay(50);
+            }
+            Assert.True(await OnMain(condition), "the condition did not come true in time");
+        }
+
+        public static async Task<TViewModel> WaitForPage<TViewModel>() where TViewModel : class
+        {
+            await Eventually(() => CurrentPage.BindingContext is TViewModel);
+            return await OnMain(() => (TViewModel)CurrentPage.BindingContext);
+        }
+
+        public static string[] AlertsSince(int count) => StandInScreen.Alerts.Skip(count).ToArray();
+
+        public static string[] OpenedSince(int count) => StandInDevice.Opened.Skip(count).ToArray();
+    }
+
+    [CollectionDefinition("app")]
+    public sealed class AppCollection : ICollectionFixture<TestApp>
+    {
+    }
+}

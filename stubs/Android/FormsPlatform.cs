@@ -74,7 +74,7 @@ namespace Xamarin.Forms.Platform.Android
         static readonly List<string> alerts = new List<string>();
 
         /// <summary>
-        /// Whether the user taps the accept button of an alert that offers a choice.
+        /// Whether the user taps the accept button of an alert that offers one.
         /// </summary>
         public static bool AlertAnswer { get; set; } = true;
 
@@ -88,7 +88,7 @@ namespace Xamarin.Forms.Platform.Android
 
         internal static void Answer(AlertArguments arguments)
         {
-            var answer = arguments.Cancel == null || AlertAnswer;
+            var answer = arguments.Accept != null && AlertAnswer;
             lock (alerts) alerts.Add(arguments.Title + ": " + arguments.Message);
             Console.WriteLine($"[screen] alert {arguments.Title}: {arguments.Message} -> {(answer ? arguments.Accept : arguments.Cancel)}");
             Looper.MainLooper.Post(() => arguments.SetResult(answer));

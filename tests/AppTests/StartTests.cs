@@ -16,8 +16,30 @@ namespace AppTests
         {
             Assert.IsType<LetsGetStartedPage>(await Launch(firstLaunch: true));
             Assert.IsType<HomePage>(await Launch());
-            // OnStart handed the facade its providers: a call that needs them works.
-            Assert.NotNull(await BusinessFacade.Instance.GetLoyaltyInfoAsync());
+            // OnStart handed the facade its settings provider: a call that writes a setting works.
+            Assert.NotNull(await BusinessFacade.Instance.GetAllNotificationAsync());
+        }
+
+        [Fact]
+        public async Task OnboardingLeadsToHome()
+        {
+            var start = (LetsGetStartedViewModel)(await Launch(firstLaunch: true)).BindingContext;
+            StandInDevice.LocationPermission = PermissionStatus.Unknown;
+            StandInDevice.PermissionAnswer = PermissionStatus.Granted;
+            await Tap(start.NavigateCommand);
+            var location = await WaitForPage<ShareYourLocationViewModel>();
+
+            await Tap(location.PermissionCheckCommand);
+            await WaitForPage<TakeMeToDealsViewModel>();
+            Assert.Equal(PermissionStatus.Granted, StandInDevice.LocationPermission);
+
+            await OnMain(() => _melleTix.MobileApp.App.ViewModelNavigator.NavigateBack());
+            await WaitForPage<ShareYourLocationViewModel>();
+            await Tap(location.NotNowClickCommand);
+            var deals = await WaitForPage<TakeMeToDealsViewModel>();
+
+            await Tap(deals.TakeMeToDeals);
+            await WaitForPage<HomePageViewModel>();
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -57,8 +58,10 @@ namespace AppTests
         public static async Task<Page> Launch(bool firstLaunch = false, string pushToken = null)
         {
             var marker = Path.Combine(DataFolder, "versiontracking.launched");
-            if (firstLaunch && File.Exists(marker))
+            if (firstLaunch)
                 File.Delete(marker);
+            else
+                File.WriteAllText(marker, "launched before");
             StandInDevice.NetworkAccess = NetworkAccess.Internet;
             StandInDevice.LocationPermission = PermissionStatus.Granted;
             StandInScreen.AlertAnswer = true;
@@ -74,6 +77,11 @@ namespace AppTests
             var page = await Launch();
             var home = (_melleTix.MobileApp.ViewModels.HomePageViewModel)page.BindingContext;
             await Eventually(() => home.RewardsList?.Count > 0 && home.WeeklyDealsList != null && home.SeasonalDealsList != null && !string.IsNullOrEmpty(home.Seasonalsavings));
+            await Eventually(async () => (await MobileApp.Core.BusinessFacade.Instance.CustomerManager.GetStoresAsync()).Count == 4);
+            // The page fills twice, from the start-up callback and from its own load: wait until the lists stay put.
+            object lists = null;
+            while (!Equals(lists, lists = await OnMain(() => (home.WeeklyDealsList, home.SeasonalDealsList, home.RewardsList))))
+                await Task.Delay(500);
             return page;
         }
 
@@ -84,6 +92,33 @@ namespace AppTests
         public static Task<T> OnMain<T>(Func<T> action) => Device.InvokeOnMainThreadAsync(action);
 
         public static Task OnMain(Action action) => Device.InvokeOnMainThreadAsync(action);
+
+        /// <summary>
+        /// Makes a list's item view from its item template, as the renderer does, and taps it.
+        /// </summary>
+        public static Task TapItem(ItemsView list, object item) => OnMain(() =>
+        {
+            var view = (View)list.ItemTemplate.CreateContent();
+            view.BindingContext = item;
+            var tap = (TapGestureRecognizer)view.GestureRecognizers[0];
+            tap.Command.Execute(tap.CommandParameter);
+        });
+
+        /// <summary>
+        /// Types into the current page's text field that shows the placeholder.
+        /// </summary>
+        public static Task Type(string placeholder, string text) => OnMain(() =>
+        {
+            IEnumerable<Element> Tree(Element element) => new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Tree));
+            Tree(CurrentPage).OfType<InputView>().Single(field => field.Placeholder == placeholder).Text = text;
+        });
+
+        public static async Task Back()
+        {
+            var page = await OnMain(() => CurrentPage);
+            await Tap(((_melleTix.MobileApp.ViewModels.BaseViewModel)page.BindingContext).BackCommand);
+            await Eventually(() => CurrentPage != page);
+        }
 
         /// <summary>
         /// Runs a command on the main thread, as a tap does.
@@ -102,6 +137,13 @@ namespace AppTests
                 await Task.Delay(50);
             }
             Assert.True(await OnMain(condition), "the condition did not come true in time");
+        }
+
+        public static async Task Eventually(Func<Task<bool>> condition)
+        {
+            for (var waited = 0; waited < 300 && !await condition(); waited++)
+                await Task.Delay(50);
+            Assert.True(await condition(), "the condition did not come true in time");
         }
 
         public static async Task<TViewModel> WaitForPage<TViewModel>() where TViewModel : class

@@ -13,7 +13,7 @@ namespace MobileApp.Core.DataLayer.Repository
         public Task<List<SeasonalDeals>> GetValidSeasonalDealsAsync(DateTime validityDateTime)
         {
             // Only deals expiring strictly after the given time count as valid.
-            return this.QueryWithSqlAsync("select *  from SeasonalDeals where ExpiryDate > ?", validityDateTime);
+            return this.QueryWithSqlAsync("select *  from SeasonalDeals where ExpiryDate > ?", new DateTimeOffset(validityDateTime));
         }
     }
 }

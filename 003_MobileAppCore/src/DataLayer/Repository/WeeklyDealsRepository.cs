@@ -13,7 +13,7 @@ namespace MobileApp.Core.DataLayer.Repository
         public Task<List<WeeklyDeals>> GetValidWeeklyDealsAsync(DateTime validityDateTime)
         {
             // A deal expiring exactly at the given time is excluded.
-            return this.QueryWithSqlAsync("select *  from WeeklyDeals where ExpiryDate > ?", validityDateTime);
+            return this.QueryWithSqlAsync("select *  from WeeklyDeals where ExpiryDate > ?", new DateTimeOffset(validityDateTime));
         }
 
     }

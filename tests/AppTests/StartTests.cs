@@ -18,6 +18,8 @@ namespace AppTests
             Assert.IsType<HomePage>(await Launch());
             // OnStart handed the facade its settings provider: a call that writes a setting works.
             Assert.NotNull(await BusinessFacade.Instance.GetAllNotificationAsync());
+            // The home page's progress overlay comes from the Android head.
+            Assert.IsType<_melleTix.MobileApp.Droid.ProgressBarIndicator>(Xamarin.Forms.DependencyService.Get<_melleTix.MobileApp.Abstraction.IProgressBarIndicator>());
         }
 
         [Fact]

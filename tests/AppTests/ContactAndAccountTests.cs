@@ -14,8 +14,7 @@ namespace AppTests
         public async Task ContactUsValidatesAndSendsTheMessage()
         {
             var home = (HomePageViewModel)(await LaunchHome()).BindingContext;
-            await Tap(home.ContactUsCommand);
-            var contact = await WaitForPage<ContactUsViewModel>();
+            var contact = await TapTab<ContactUsViewModel>(home.ContactUsCommand);
             await Eventually(() => contact.ContactUsPhone == "800-555-0150" && contact.Department?.Single() == "Customer Care" && contact.Stores?.Count == 4);
 
             async Task ExpectAlert(string alert)
@@ -53,8 +52,7 @@ namespace AppTests
         public async Task YourAccountOpensItsPages()
         {
             var home = (HomePageViewModel)(await LaunchHome()).BindingContext;
-            await Tap(home.YourAccountCommand);
-            var account = await WaitForPage<YourAccountViewModel>();
+            var account = await TapTab<YourAccountViewModel>(home.YourAccountCommand);
 
             foreach (var (command, title, link) in new[]
             {

@@ -50,7 +50,8 @@ namespace AppTests
         [Fact]
         public async Task ExpiryIsStrictlyLaterForValidAndAtOrBeforeForDeletion()
         {
-            var moment = DateTime.Now.AddDays(-2);
+            // A coupon a minute from expiry: the app's own clearing of expired coupons leaves it alone.
+            var moment = DateTime.Now.AddMinutes(1);
             var coupons = new LoyaltyRepository();
             await coupons.InsertOrUpdateAsync(new LoyaltyInfo { CouponId = 9301, CouponName = "EDGE", ExpiryDate = moment });
             Assert.DoesNotContain(await coupons.GetValidLoyaltyAsync(moment), coupon => coupon.CouponId == 9301);
@@ -58,6 +59,7 @@ namespace AppTests
             await coupons.DeleteExpiredCoupon(moment);
             Assert.Empty(await coupons.QueryWithSqlAsync("select * from LoyaltyInfo where CouponId = ?", 9301));
 
+            moment = DateTime.Now.AddDays(-2);
             var weekly = new WeeklyDealsRepository();
             await weekly.InsertOrUpdateAsync(new WeeklyDeals { WeeklyDealsId = 9501, ExpiryDate = moment });
             Assert.DoesNotContain(await weekly.GetValidWeeklyDealsAsync(moment), deal => deal.WeeklyDealsId == 9501);
@@ -71,17 +73,20 @@ namespace AppTests
         [Fact]
         public async Task DeleteNotificationRemovesThePastAndThoseOfExpiredCoupons()
         {
+            // Expiry a minute from now: the app's own clearing of expired coupons leaves them alone.
+            var moment = DateTime.Now.AddMinutes(1);
+            var gone = new LoyaltyInfo { CouponId = 9302, CouponName = "GONE", ExpiryDate = moment.AddSeconds(-1) };
+            var live = new LoyaltyInfo { CouponId = 9303, CouponName = "LIVE", ExpiryDate = moment.AddHours(1) };
             var coupons = new LoyaltyRepository();
-            await coupons.InsertOrUpdateAsync(new LoyaltyInfo { CouponId = 9302, CouponName = "GONE", ExpiryDate = DateTime.Now.AddHours(-1) });
-            var live = new LoyaltyInfo { CouponId = 9303, CouponName = "LIVE", ExpiryDate = DateTime.Now.AddHours(1) };
-            await coupons.InsertOrUpdateAsync(live);
+            await coupons.InsertOrReplaceAllAsync(new[] { gone, live });
             var notifications = new NotificationRepository();
-            NotificationItem Item(int id, int coupon, double expiresInHours) =>
-                new NotificationItem { NotificationId = id, CouponRewardId = coupon, NotificationMessage = "m", CalcExpiryDate = DateTime.Now.AddHours(expiresInHours) };
-            await notifications.InsertOrReplaceAllAsync(new[] { Item(9801, 0, -1), Item(9802, 9302, 5), Item(9803, 0, 5), Item(9804, 9303, 5) });
+            NotificationItem Item(int id, int coupon, DateTime expiry) =>
+                new NotificationItem { NotificationId = id, CouponRewardId = coupon, NotificationMessage = "m", CalcExpiryDate = expiry };
+            await notifications.InsertOrReplaceAllAsync(new[] { Item(9801, 0, moment.AddSeconds(-1)), Item(9802, 9302, moment.AddHours(5)), Item(9803, 0, moment.AddHours(5)), Item(9804, 9303, moment.AddHours(5)) });
 
-            await notifications.DeleteNotification(DateTime.Now);
+            await notifications.DeleteNotification(moment);
             var left = (await notifications.GetAllAsync()).Select(item => item.NotificationId).Where(id => id > 9800);
+            await coupons.DeleteAsync(gone);
             await coupons.DeleteAsync(live);
             Assert.Equal(new[] { 9803, 9804 }, left.OrderBy(id => id));
         }

@@ -21,8 +21,7 @@ namespace AppTests
             BusinessFacade.Instance.UserLocation = null;
             StandInDevice.LocationPermission = permission;
             StandInDevice.Location = new Location(TestData.DeviceLatitude, TestData.DeviceLongitude);
-            await Tap(home.FindAStoreCommand);
-            var stores = await WaitForPage<FindAStoreViewModel>();
+            var stores = await TapTab<FindAStoreViewModel>(home.FindAStoreCommand);
             await Eventually(() => stores.StoreDetails != null && !stores.IsBusy);
             return stores;
         }

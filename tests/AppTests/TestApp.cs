@@ -152,6 +152,16 @@ namespace AppTests
             return await OnMain(() => (TViewModel)CurrentPage.BindingContext);
         }
 
+        /// <summary>
+        /// Taps a tab of the tab bar and waits until its page is the only one left.
+        /// </summary>
+        public static async Task<TViewModel> TapTab<TViewModel>(System.Windows.Input.ICommand tab) where TViewModel : class
+        {
+            await Tap(tab);
+            await Eventually(() => CurrentPage.BindingContext is TViewModel && StackDepth == 1);
+            return await OnMain(() => (TViewModel)CurrentPage.BindingContext);
+        }
+
         public static string[] AlertsSince(int count) => StandInScreen.Alerts.Skip(count).ToArray();
 
         public static string[] OpenedSince(int count) => StandInDevice.Opened.Skip(count).ToArray();

@@ -43,8 +43,7 @@ namespace AppTests
         public async Task WalletListsValidCouponsAndReloadsAfterTheDetail()
         {
             var home = (HomePageViewModel)(await LaunchHome()).BindingContext;
-            await Tap(home.DigitalWalletCommand);
-            var wallet = await WaitForPage<DigitalWalletViewModel>();
+            var wallet = await TapTab<DigitalWalletViewModel>(home.DigitalWalletCommand);
             await Eventually(() => wallet.LoyaltyItems?.Count == 4);
             Assert.Equal(wallet.LoyaltyItems.OrderBy(coupon => coupon.ExpiryDate), wallet.LoyaltyItems);
 

@@ -128,16 +128,7 @@ namespace AppTests
         /// <summary>
         /// Waits, checking on the main thread, until the condition holds.
         /// </summary>
-        public static async Task Eventually(Func<bool> condition, int seconds = 15)
-        {
-            for (var waited = 0; waited < seconds * 20; waited++)
-            {
-                if (await OnMain(condition))
-                    return;
-                await Task.Delay(50);
-            }
-            Assert.True(await OnMain(condition), "the condition did not come true in time");
-        }
+        public static Task Eventually(Func<bool> condition) => Eventually(() => OnMain(condition));
 
         public static async Task Eventually(Func<Task<bool>> condition)
         {

@@ -167,9 +167,6 @@ namespace MobileApp.Core
             }
             //Persistence of Last Update
             downloadDate = DateTime.UtcNow.ToString();
-            // The timestamp is saved before the coupons are persisted, so a failing insert still
-            // advances it and those coupons are not requested again.
-            await appconfigProvider.SetValue("LastDownloadDate", downloadDate);
 
             if (couponInfo != null && couponInfo.Count > 0)
             {
@@ -177,6 +174,10 @@ namespace MobileApp.Core
                 await loyaltyRepository.InsertOrReplaceAllAsync(couponInfo);
 
             }
+            // The timestamp is saved only once the coupons are persisted, so a failed request or
+            // insert asks for those coupons again next time.
+            if (couponInfo != null)
+                await appconfigProvider.SetValue("LastDownloadDate", downloadDate);
             return couponInfo;
 
         }
@@ -250,14 +251,15 @@ namespace MobileApp.Core
         /// </summary>
         public async void SavePushNotificationToken(string token, bool savetoDb = false)
         {
+            // Checked outside the try, so a dropped call does not clear IsBusy for the running one.
+            if (IsBusy)
+            {
+                Console.WriteLine("!!!!!!!if(IsBusy)");
+                return;
+            }
             try
             {
                 var apiProvider = new NetworkDataProvider(new RestService());
-                if (IsBusy)
-                {
-                    Console.WriteLine("!!!!!!!if(IsBusy)");
-                    return;
-                }
                 IsBusy = true;
                 //server if app not registered
                 if (savetoDb)

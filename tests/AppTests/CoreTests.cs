@@ -104,6 +104,10 @@ namespace AppTests
                 var stores = await Facade.StoreManager.GetStoreGetStoreInView(user, center, corners.Item1, corners.Item2);
                 Assert.Equal(new long[] { 202 }, stores.Select(store => store.FieldStoreNumber));
             }
+            // A device whose decimal separator is a comma sends the same coordinates (the culture
+            // goes back when this test returns).
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            Assert.Equal(new long[] { 202 }, (await Facade.StoreManager.GetStoreGetStoreInView(user, center, northWest, southEast)).Select(store => store.FieldStoreNumber));
         }
 
         [Theory]

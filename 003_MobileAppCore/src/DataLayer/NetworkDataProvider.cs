@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Threading.Tasks;
 using MobileApp.Core.DataLayer.Abstraction;
 using MobileApp.Core.Models;
@@ -71,8 +72,8 @@ namespace MobileApp.Core.DataLayer
 
             var param = new Dictionary<string, string>
             {
-                {"lat", location.Latitude.ToString() },
-                {"lng", location.Longitude.ToString() }
+                {"lat", location.Latitude.ToString(CultureInfo.InvariantCulture) },
+                {"lng", location.Longitude.ToString(CultureInfo.InvariantCulture) }
                 
             };
 
@@ -84,8 +85,8 @@ namespace MobileApp.Core.DataLayer
         {
             var param = new Dictionary<string, string>
             {
-                {"lat", location.Latitude.ToString() },
-                {"lng", location.Longitude.ToString() }
+                {"lat", location.Latitude.ToString(CultureInfo.InvariantCulture) },
+                {"lng", location.Longitude.ToString(CultureInfo.InvariantCulture) }
 
             };
 
@@ -104,14 +105,14 @@ namespace MobileApp.Core.DataLayer
             var param = new Dictionary<string, string>
             {
                 
-                {"mapCenterLat", centerLocation.Latitude.ToString() },
-                {"mapCenterLong", centerLocation.Longitude.ToString() },
-                {"userLat", userLocation.Latitude.ToString() },
-                {"userLong", userLocation.Longitude.ToString() },
-                {"south", south.ToString() },
-                {"west", west.ToString() },
-                {"north", north.ToString() },
-                {"east", east.ToString() },
+                {"mapCenterLat", centerLocation.Latitude.ToString(CultureInfo.InvariantCulture) },
+                {"mapCenterLong", centerLocation.Longitude.ToString(CultureInfo.InvariantCulture) },
+                {"userLat", userLocation.Latitude.ToString(CultureInfo.InvariantCulture) },
+                {"userLong", userLocation.Longitude.ToString(CultureInfo.InvariantCulture) },
+                {"south", south.ToString(CultureInfo.InvariantCulture) },
+                {"west", west.ToString(CultureInfo.InvariantCulture) },
+                {"north", north.ToString(CultureInfo.InvariantCulture) },
+                {"east", east.ToString(CultureInfo.InvariantCulture) },
 
             };
             // Uses the same endpoint as GetNearByStore; only the bounding box and map-centre

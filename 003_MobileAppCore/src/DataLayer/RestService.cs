@@ -34,11 +34,11 @@ namespace MobileApp.Core.DataLayer
         void SetupHttpClient()
         {
 
+            // Clear runs first, so the JSON Accept header stays with the subscription key and
+            // no-cache headers.
+            client.DefaultRequestHeaders.Clear();
             client.DefaultRequestHeaders.Accept.Clear();
             client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-            // Clear removes the Accept header just added, so only the subscription key and
-            // no-cache headers remain.
-            client.DefaultRequestHeaders.Clear();
             client.DefaultRequestHeaders.Add("Ocp-Apim-Subscription-Key", "{YOUR_SUBSCRIPTION_KEY}");
             client.DefaultRequestHeaders.Add("Cache-Control", "no-cache");
         }
@@ -97,12 +97,8 @@ namespace MobileApp.Core.DataLayer
                 // "?&key=value..."; an empty parameter set leaves a trailing '&'.
                 builder.Query = builder.Query + "&" + queryStrings.ToString();
 
-                // The same parameters are also attached as a form-encoded body on this GET
-                // request.
-                var req = new HttpRequestMessage(HttpMethod.Get, builder.ToString())
-                {
-                    Content = new FormUrlEncodedContent(parameters)
-                };
+                // The parameters travel in the query string only; a GET carries no body.
+                var req = new HttpRequestMessage(HttpMethod.Get, builder.ToString());
 
 
 

@@ -16,9 +16,9 @@ namespace _melleTix.MobileApp.Droid
         {
             ConnectivityManager connectivityManager = (ConnectivityManager)Android.App.Application.Context.GetSystemService(Context.ConnectivityService);
             NetworkInfo activeConnection = connectivityManager.ActiveNetworkInfo;
-            // A null ActiveNetworkInfo means no active network; any connected network counts as
-            // available, reachable or not.
-            return activeConnection != null;
+            // A null ActiveNetworkInfo means no active network; one still connecting or already
+            // disconnected does not count as available.
+            return activeConnection != null && activeConnection.IsConnected;
         }
     }
 }

@@ -107,8 +107,7 @@ namespace _melleTix.MobileApp.Droid
                     }
                     break;
                 default:
-                    // Other request codes reach the base handler twice, once above and once here.
-                    base.OnRequestPermissionsResult(requestCode, permissions, grantResults);
+                    // Other request codes have already reached the base handler above.
                     break;
             }
         }

@@ -12,13 +12,15 @@ namespace _melleTix.MobileApp.Droid
     /// </summary>
     public class ProgressBarIndicator : _melleTix.MobileApp.Abstraction.IProgressBarIndicator
     {
-        private bool isHudVisible;
+        private volatile bool isHudVisible;
 
         public void HideProgress()
         {
+            // Cleared at once, so an update made after this call is dropped rather than queued
+            // behind the dismissal, where it would reopen the overlay.
+            isHudVisible = false;
             Device.BeginInvokeOnMainThread(() => {
                 AndHUD.Shared.Dismiss(Android.App.Application.Context);
-                isHudVisible = false;
             });
         }       
 
@@ -52,11 +54,9 @@ namespace _melleTix.MobileApp.Droid
 
         public void ShowProgress(string ProgressText)
         {
-            Device.BeginInvokeOnMainThread(() => {
-                // Set on the main thread, so a SetProgress call made right after ShowProgress from
-                // another thread can still see false and be dropped.
-                isHudVisible = true;
-            });
+            // Set at once, so a SetProgress call made right after ShowProgress from another thread
+            // sees it.
+            isHudVisible = true;
         }
     }
    

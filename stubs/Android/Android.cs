@@ -184,6 +184,10 @@ namespace Android.Net
 
     public class NetworkInfo
     {
+        /// <summary>
+        /// The stand-in device's networks are connected as soon as it has them.
+        /// </summary>
+        public bool IsConnected => true;
     }
 }
 

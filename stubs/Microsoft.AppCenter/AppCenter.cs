@@ -1,5 +1,5 @@
 // Stand-in for the App Center analytics service (Microsoft.AppCenter, .Analytics, .Crashes), which
-// cannot be reached from here: it writes what it is sent to the console.
+// cannot be reached from here: it writes what it is sent to the console and keeps the errors.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -44,8 +44,18 @@ namespace Microsoft.AppCenter.Crashes
 {
     public static class Crashes
     {
+        static readonly System.Collections.Concurrent.ConcurrentQueue<string> errors = new System.Collections.Concurrent.ConcurrentQueue<string>();
+
+        /// <summary>
+        /// The handled errors sent, oldest first, each as its Message property and exception type.
+        /// </summary>
+        public static string[] Errors => errors.ToArray();
+
         public static void TrackError(Exception exception, IDictionary<string, string> properties = null)
         {
+            string message = null;
+            properties?.TryGetValue("Message", out message);
+            errors.Enqueue(message + ": " + exception.GetType().Name);
             AppCenter.Write("error", exception.GetType().Name, properties);
         }
     }

@@ -14,6 +14,16 @@ namespace AppTests
         public async Task ContactUsValidatesAndSendsTheMessage()
         {
             var home = (HomePageViewModel)(await LaunchHome()).BindingContext;
+            // Contact numbers the web API does not have are reported, not a crash.
+            var contactUs = Api.ContactUs;
+            Api.ContactUs = null;
+            var errors = Microsoft.AppCenter.Crashes.Crashes.Errors.Length;
+            await Tap(home.SendMessageCommand);
+            await WaitForPage<ContactUsViewModel>();
+            await Eventually(() => Microsoft.AppCenter.Crashes.Crashes.Errors.Skip(errors).Contains("Contact Us numbers: NullReferenceException"));
+            Api.ContactUs = contactUs;
+            await Back();
+
             var contact = await TapTab<ContactUsViewModel>(home.ContactUsCommand);
             await Eventually(() => contact.ContactUsPhone == "800-555-0150" && contact.Department?.Single() == "Customer Care" && contact.Stores?.Count == 4);
 
@@ -31,19 +41,22 @@ namespace AppTests
             await ExpectAlert("Invalid:  Please enter a email address to continue");
             await Type("Your email address*", "sam@example");
             await ExpectAlert("Invalid:  Please enter a valid email address to continue");
-            await Type("Your email address*", "sam@example.com");
+            await Type("Your email address*", "sam@example.org");
             await Type(" Message*", "   ");
             await ExpectAlert("Invalid: Please enter a message to continue");
 
             await Type("Store Location ", "Glendale");
             await Eventually(() => contact.LocationResultVisible);
+            var offMain = 0;
+            contact.PropertyChanged += (sender, e) => offMain += Android.OS.Looper.MainLooper.IsCurrentThread ? 0 : 1;
             await Tap(contact.ShowSelectedLocStore, contact.Stores.Single());
             await Eventually(() => contact.Location == "202 Hillside Road" && !contact.LocationResultVisible);
+            Assert.Equal(0, offMain);
             await Type(" Message*", "Where is my order?");
             await ExpectAlert("Contact Us: Thanks ! We will get back to you shortly");
 
             var message = Api.Messages.Last();
-            Assert.Equal(("Sam", "Order", "sam@example.com", "Where is my order?", 202L, "Glendale"),
+            Assert.Equal(("Sam", "Order", "sam@example.org", "Where is my order?", 202L, "Glendale"),
                 ((string)message["name"], (string)message["subject"], (string)message["fromAddress"], (string)message["message"], (long)message["storeNo"], (string)message["location"]));
             Assert.All(new[] { contact.Name, contact.Subject, contact.Location, contact.FromAddress, contact.Message }, Assert.Empty);
         }

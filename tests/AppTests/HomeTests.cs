@@ -38,6 +38,22 @@ namespace AppTests
         }
 
         [Fact]
+        public async Task AFailingDealsFetchIsReportedNotACrash()
+        {
+            var errors = Microsoft.AppCenter.Crashes.Crashes.Errors.Length;
+            Api.WeeklyDeals.Insert(0, new System.Text.Json.Nodes.JsonObject { ["weeklyDealsId"] = "not a number" });
+            try
+            {
+                await Launch();
+                await Eventually(() => Microsoft.AppCenter.Crashes.Crashes.Errors.Skip(errors).Any(error => error.StartsWith("HomePage fill: ")));
+            }
+            finally
+            {
+                Api.WeeklyDeals.RemoveAt(0);
+            }
+        }
+
+        [Fact]
         public async Task LoadMoreAppendsPagesUntilOneIsEmpty()
         {
             var home = (HomePageViewModel)(await LaunchHome()).BindingContext;
@@ -91,6 +107,11 @@ namespace AppTests
             await Tap(home.NavigateCommandForSeasonalDeals);
             web = await WaitForPage<WebPageViewModel>();
             Assert.Equal(home.SeasonalDealsList.Last().Link, web.Link);
+            await Back();
+
+            await TapItem(page.FindByName<CollectionView>("SeasonalDeals"), home.SeasonalDealsList[0]);
+            web = await WaitForPage<WebPageViewModel>();
+            Assert.Equal(home.SeasonalDealsList[0].Link, web.Link);
             await Back();
 
             await TapItem(page.FindByName<CollectionView>("Rewards"), home.RewardsList[0]);

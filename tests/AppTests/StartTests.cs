@@ -35,6 +35,17 @@ namespace AppTests
             await WaitForPage<TakeMeToDealsViewModel>();
             Assert.Equal(PermissionStatus.Granted, StandInDevice.LocationPermission);
 
+            // Granted already: no prompt, and one page on.
+            await OnMain(() => _melleTix.MobileApp.App.ViewModelNavigator.NavigateBack());
+            await WaitForPage<ShareYourLocationViewModel>();
+            var depth = await OnMain(() => StackDepth);
+            StandInDevice.PermissionAnswer = PermissionStatus.Denied;
+            await Tap(location.PermissionCheckCommand);
+            await WaitForPage<TakeMeToDealsViewModel>();
+            await Task.Delay(500);
+            StandInDevice.PermissionAnswer = PermissionStatus.Granted;
+            Assert.Equal((PermissionStatus.Granted, depth + 1, true), (StandInDevice.LocationPermission, await OnMain(() => StackDepth), await OnMain(() => CurrentPage is TakeMeToDeals)));
+
             await OnMain(() => _melleTix.MobileApp.App.ViewModelNavigator.NavigateBack());
             await WaitForPage<ShareYourLocationViewModel>();
             await Tap(location.NotNowClickCommand);

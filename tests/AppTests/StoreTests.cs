@@ -58,7 +58,8 @@ namespace AppTests
             var map = ((FindAStorePage)await OnMain(() => CurrentPage)).FindByName<Map>("mylocalmap");
             await OnMain(() => map.MoveToRegion(MapSpan.FromCenterAndRadius(new Position(34.20, -118.45), Distance.FromKilometers(2))));
             await Eventually(() => stores.StoreDetails[0].FieldStoreNumber == 203 && stores.IsBusy);
-            Assert.Equal(4, stores.StoreDetails.Count);
+            // Only the store inside the visible 2 km is listed.
+            Assert.Equal(new long[] { 203 }, stores.StoreDetails.Select(store => store.FieldStoreNumber));
         }
 
         [Fact]

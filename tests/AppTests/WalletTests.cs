@@ -47,6 +47,11 @@ namespace AppTests
             await Eventually(() => wallet.LoyaltyItems?.Count == 4);
             Assert.Equal(wallet.LoyaltyItems.OrderBy(coupon => coupon.ExpiryDate), wallet.LoyaltyItems);
 
+            // A coupon gone from the wallet since the list was shown fails to open, and the others still open.
+            var errors = Microsoft.AppCenter.Crashes.Crashes.Errors.Length;
+            await Tap(wallet.ShowDetailCommand, new LoyaltyInfo { CouponId = 396 });
+            await Eventually(() => Microsoft.AppCenter.Crashes.Crashes.Errors.Skip(errors).Contains("Loyalty Detail Popup: InvalidOperationException"));
+
             var list = wallet.LoyaltyItems;
             var page = (DigitalWalletPage)await OnMain(() => CurrentPage);
             await TapItem(page.FindByName<CollectionView>("LoyaltyList"), list[0]);

@@ -46,7 +46,7 @@ namespace _melleTix.MobileApp.Helpers
             }
             catch (Exception ex)
             {
-                Console.WriteLine("Exception in getting location ", ex);
+                Console.WriteLine("Exception in getting location {0}", ex);
                 return new Location(34.0149, -118.18867);
             }
 

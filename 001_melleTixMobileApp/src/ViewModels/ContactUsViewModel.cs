@@ -115,11 +115,18 @@ namespace _melleTix.MobileApp.ViewModels
             {
                 Device.BeginInvokeOnMainThread(async () =>
                 {
-                    var storeResult = await result;
-                    if (storeResult != null && storeResult.Any())
+                    try
                     {
-                        // Stores are shown sorted by city.
-                        Stores = storeResult.OrderBy(item => item.City).ToList();
+                        var storeResult = await result;
+                        if (storeResult != null && storeResult.Any())
+                        {
+                            // Stores are shown sorted by city.
+                            Stores = storeResult.OrderBy(item => item.City).ToList();
+                        }
+                    }
+                    catch (Exception e)
+                    {
+                        AnalyticsHelper.LogException("Contact Us stores", e);
                     }
                 });
 
@@ -284,8 +291,7 @@ namespace _melleTix.MobileApp.ViewModels
                             {
                                 System.Net.Mail.MailAddress m = new System.Net.Mail.MailAddress(FromAddress);
                                 bool isValidEmailDot = m.Host.Contains(".");
-                                bool isValidEmailcom = m.Host.Contains("com");
-                                if (!isValidEmailDot || !isValidEmailcom)
+                                if (!isValidEmailDot)
                                 {
                                     throw new FormatException();
                                 }
@@ -326,6 +332,7 @@ namespace _melleTix.MobileApp.ViewModels
                             // Clearing Location runs its setter, which also resets
                             // selectionCompleted and hides the results list.
                             Location = string.Empty;
+                            SelectedStore = null;
                             FromAddress = string.Empty;
                             Message = string.Empty;
                         }
@@ -352,19 +359,30 @@ namespace _melleTix.MobileApp.ViewModels
         }
         /// <summary>
         /// Stores is replaced by the search result, so the list no longer holds the full
-        /// city-sorted list from start-up.
+        /// city-sorted list from start-up. A result for text that has changed since is dropped.
         /// </summary>
         private async void FillLocationResult()
         {
-            Stores = await BusinessFacade.Instance.CustomerManager.SearchStore(Location);
+            try
+            {
+                var searchText = Location;
+                var result = await BusinessFacade.Instance.CustomerManager.SearchStore(searchText);
+                if (searchText != Location || selectionCompleted)
+                    return;
+                Stores = result;
 
-            if (Stores.Count > 0)
-            {
-                LocationResultVisible = true;
+                if (Stores?.Count > 0)
+                {
+                    LocationResultVisible = true;
+                }
+                else
+                {
+                    LocationResultVisible = false;
+                }
             }
-            else
+            catch (Exception e)
             {
-                LocationResultVisible = false;
+                AnalyticsHelper.LogException("Store Location search", e);
             }
         }
 
@@ -374,7 +392,7 @@ namespace _melleTix.MobileApp.ViewModels
         /// </summary>
         private async Task UpdateSelectedStoreLoc()
         {
-            await Task.Run(() =>
+            await Device.InvokeOnMainThreadAsync(() =>
             {
                 selectionCompleted = true;
                 LocationResultVisible = false;
@@ -384,17 +402,23 @@ namespace _melleTix.MobileApp.ViewModels
         }
 
         /// <summary>
-        /// async void, so exceptions from the lookup are not observable by the caller.
+        /// async void, so a failed or empty lookup is logged here rather than reaching the caller.
         /// </summary>
         public async void FillContactNumberAsync()
         {
-            var contactDetails = await BusinessFacade.Instance.GetContactNumbers();
-            ContactUsPhone = contactDetails.CustRelationNo;
-            CorporateOfficeNo = contactDetails.CorporateOfficeNo;
-            // Department is exposed as a one-item list holding the single department value.
-            var departmentList = new List<string>() { contactDetails.Department };
-            Department = departmentList;
-
+            try
+            {
+                var contactDetails = await BusinessFacade.Instance.GetContactNumbers();
+                ContactUsPhone = contactDetails.CustRelationNo;
+                CorporateOfficeNo = contactDetails.CorporateOfficeNo;
+                // Department is exposed as a one-item list holding the single department value.
+                var departmentList = new List<string>() { contactDetails.Department };
+                Department = departmentList;
+            }
+            catch (Exception e)
+            {
+                AnalyticsHelper.LogException("Contact Us numbers", e);
+            }
         }
     }
 

@@ -39,12 +39,18 @@ namespace _melleTix.MobileApp.ViewModels
         /// </summary>
         public async void GetLoyaltyInfo()
         {
-            var loyaltyInfos = await BusinessFacade.Instance.GetLoyaltyInfoAsync();
-            if (loyaltyInfos.Count > 0)
+            try
             {
-                LoyaltyItems = new ObservableCollection<LoyaltyInfo>(loyaltyInfos.OrderBy(item => item.ExpiryDate));
+                var loyaltyInfos = await BusinessFacade.Instance.GetLoyaltyInfoAsync();
+                if (loyaltyInfos.Count > 0)
+                {
+                    LoyaltyItems = new ObservableCollection<LoyaltyInfo>(loyaltyInfos.OrderBy(item => item.ExpiryDate));
+                }
             }
-            
+            catch (Exception e)
+            {
+                AnalyticsHelper.LogException("Loyalty list", e);
+            }
         }
 
         private async void ShowDetailAction(object obj)
@@ -66,6 +72,10 @@ namespace _melleTix.MobileApp.ViewModels
             }
             catch (Exception e)
             {
+                // A failed open leaves no popup to close, so the refresh handler and the busy flag
+                // are released here.
+                PopupNavigation.Instance.Popping -= Instance_Popping;
+                IsBusy = false;
                 AnalyticsHelper.LogException("Loyalty Detail Popup", e);
             }
         }

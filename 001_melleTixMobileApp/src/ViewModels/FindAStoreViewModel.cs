@@ -4,6 +4,7 @@ using MobileApp.Core.Models;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
@@ -128,47 +129,65 @@ namespace _melleTix.MobileApp.ViewModels
         }
         private async void FillSearchResult()
         {
-            // Searches run unawaited, so a slower earlier search can finish last and overwrite
-            // newer results.
-            SearchResult = await BusinessFacade.Instance.CustomerManager.SearchStore(SearchText);
-            if (SearchResult.Count > 0)
+            try
             {
-                SearchResultVisible = true;
+                // Searches run unawaited, so a result for text that has changed since is dropped
+                // rather than overwriting newer results.
+                var searchText = SearchText;
+                var result = await BusinessFacade.Instance.CustomerManager.SearchStore(searchText);
+                if (searchText != SearchText)
+                    return;
+                SearchResult = result;
+                if (SearchResult?.Count > 0)
+                {
+                    SearchResultVisible = true;
+                }
+                else
+                {
+                    await _helper.ShowAlert("Store Location", "Sorry we don’t have any stores in that area. Please try another search.");
+                    SearchResultVisible = false;
+                }
             }
-            else
+            catch (Exception e)
             {
-                await _helper.ShowAlert("Store Location", "Sorry we don’t have any stores in that area. Please try another search.");
-                SearchResultVisible = false;
+                AnalyticsHelper.LogException("Find A Store-Search", e);
             }
         }
 
    public async Task ClosestStore()
       {
             IsBusy = true;
-            var currentLocation = BusinessFacade.Instance.UserLocation;
-            if (currentLocation != null)
+            try
             {
-                Position = new Position(currentLocation.Latitude, currentLocation.Longitude);
-            }
-            else
-            {
-                var gpsValue = await _helper.GetCustomerLocation();
-                Position = new Position(gpsValue.Latitude, gpsValue.Longitude);
-            }
-            // Store indexes are 1-based in the order the service returns them, so ordering by
-            // Index keeps that order.
-            var _location = new GeoLocation { Latitude = Position.Latitude, Longitude = Position.Longitude };
-            var stores = await BusinessFacade.Instance.StoreManager.GetClosestStore(_location);
-            if (stores != null)
-            {
-                for (int i = 0; i < stores.Count; i++)
+                var currentLocation = BusinessFacade.Instance.UserLocation;
+                if (currentLocation != null)
                 {
-                    stores[i].Index = i + 1;
+                    Position = new Position(currentLocation.Latitude, currentLocation.Longitude);
+                }
+                else
+                {
+                    var gpsValue = await _helper.GetCustomerLocation();
+                    Position = new Position(gpsValue.Latitude, gpsValue.Longitude);
+                }
+                // Store indexes are 1-based in the order the service returns them, so ordering by
+                // Index keeps that order.
+                var _location = new GeoLocation { Latitude = Position.Latitude, Longitude = Position.Longitude };
+                var stores = await BusinessFacade.Instance.StoreManager.GetClosestStore(_location);
+                if (stores != null)
+                {
+                    for (int i = 0; i < stores.Count; i++)
+                    {
+                        stores[i].Index = i + 1;
+                    }
+                }
+                if (stores != null)
+                {
+                    StoreDetails = new ObservableCollection<Stores>(stores.OrderBy(item => item.Index));
                 }
             }
-            if (stores != null)
+            catch (Exception e)
             {
-                StoreDetails = new ObservableCollection<Stores>(stores.OrderBy(item => item.Index));
+                AnalyticsHelper.LogException("Find A Store-Closest Store", e);
             }
             // Brief pause before clearing IsBusy, which is also what lets ZoomEvent run again.
             await Task.Delay(300);
@@ -180,8 +199,8 @@ namespace _melleTix.MobileApp.ViewModels
        {
             // A coordinate that fails to parse stays 0, and the lookup then runs around that
             // value.
-            var longitude = double.TryParse(SelectedStore.Longitude, out double lon);
-            var latitude = double.TryParse(SelectedStore.Latitude, out double lat);
+            var longitude = double.TryParse(SelectedStore.Longitude, NumberStyles.Float, CultureInfo.InvariantCulture, out double lon);
+            var latitude = double.TryParse(SelectedStore.Latitude, NumberStyles.Float, CultureInfo.InvariantCulture, out double lat);
             // Clearing the text goes through the setter, which also hides the result list since
             // the length drops below 3.
             SearchText = string.Empty;
@@ -210,10 +229,10 @@ namespace _melleTix.MobileApp.ViewModels
                 // later zooms do nothing until something else sets it back to false.
                 if (!IsBusy)
                 {
-                    // Half the span radius in metres divided by 100 is used directly as a degree
-                    // offset, e.g. a 2000 m radius gives 10, so the box runs 10 units each way
-                    // from the centre.
-                    var radiusConversion = mapSpan.Radius.Meters * 0.5 / 100;
+                    // The span radius in metres as degrees of latitude (about 111,320 m each), e.g.
+                    // a 2000 m radius gives 0.018, so the box runs that far each way from the
+                    // centre.
+                    var radiusConversion = mapSpan.Radius.Meters / 111320;
                     var topLeftLat = mapSpan.Center.Latitude + (radiusConversion);
                     var topLeftLong = mapSpan.Center.Longitude - (radiusConversion);
                     var bottomRightLat = mapSpan.Center.Latitude - (radiusConversion);

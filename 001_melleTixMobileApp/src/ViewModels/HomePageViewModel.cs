@@ -163,12 +163,14 @@ namespace _melleTix.MobileApp.ViewModels
             {
 
                
-                // Every pass overwrites ImageLink, so navigation always opens the last seasonal
-                // deal's link, whichever item was tapped.
+                // Every pass overwrites ImageLink, so the home image, which shows the last seasonal
+                // deal, opens that deal's link; a tapped deal opens its own.
                 foreach (SeasonalDeals link in seasonalDealsList)
                 {
                     ImageLink = link.Link;
                 }
+                if (obj is SeasonalDeals tappedDeal)
+                    ImageLink = tappedDeal.Link;
                 // With an empty list ImageLink can still be null, and ToString throws into the
                 // catch.
                 await PageNavigator.NavigateTo<Tuple<string, string>>("WebPageViewModel", new Tuple<string, string>("Seasonal Deals", ImageLink.ToString()), false);
@@ -372,38 +374,42 @@ namespace _melleTix.MobileApp.ViewModels
 
         private async void FillHomepageItems()
         {
-            NewNotificationPresent = BusinessFacade.Instance.HasNewNotification;
-            // offset is never assigned, so this is always the first page.
-            var weeklyDeals = await BusinessFacade.Instance.GetWeeklyDealsAsync(offset);
-            if (weeklyDeals != null && weeklyDeals.Any())
+            try
             {
-                // Lists are replaced only when data arrives, keeping earlier items when a reload
-                // returns nothing.
-                WeeklyDealsList = new ObservableCollection<WeeklyDeals>(weeklyDeals);
+                NewNotificationPresent = BusinessFacade.Instance.HasNewNotification;
+                // offset is never assigned, so this is always the first page.
+                var weeklyDeals = await BusinessFacade.Instance.GetWeeklyDealsAsync(offset);
+                if (weeklyDeals != null && weeklyDeals.Any())
+                {
+                    // Lists are replaced only when data arrives, keeping earlier items when a reload
+                    // returns nothing.
+                    WeeklyDealsList = new ObservableCollection<WeeklyDeals>(weeklyDeals);
 
-            }
-            var seasonaDeals = await BusinessFacade.Instance.GetSeasonalDealsAsync(offset);
-            if(seasonaDeals!=null && seasonaDeals.Any())
-            {
-                SeasonalDealsList = new ObservableCollection<SeasonalDeals>(seasonaDeals);
+                }
+                var seasonaDeals = await BusinessFacade.Instance.GetSeasonalDealsAsync(offset);
+                if(seasonaDeals!=null && seasonaDeals.Any())
+                {
+                    SeasonalDealsList = new ObservableCollection<SeasonalDeals>(seasonaDeals);
 
-            }
+                }
 
             
 
-            await FillRewards(); 
-            Seasonalsavings = BusinessFacade.Instance.SeasonalSavings ?? string.Empty;
-            if (SeasonalDealsList != null && SeasonalDealsList.Any())
-            {
-                // HomeImage ends up as the last seasonal deal's image.
-                foreach (SeasonalDeals links in SeasonalDealsList)
+                await FillRewards(); 
+                Seasonalsavings = BusinessFacade.Instance.SeasonalSavings ?? string.Empty;
+                if (SeasonalDealsList != null && SeasonalDealsList.Any())
                 {
-                    HomeImage = links.Image;
+                    // HomeImage ends up as the last seasonal deal's image.
+                    foreach (SeasonalDeals links in SeasonalDealsList)
+                    {
+                        HomeImage = links.Image;
+                    }
                 }
             }
-
-
-
+            catch (Exception ex)
+            {
+                AnalyticsHelper.LogException("HomePage fill", ex);
+            }
         }
 
         private async Task FillRewards()

@@ -39,9 +39,9 @@ namespace _melleTix.MobileApp.ViewModels
                 // Checks the current status first so a granted permission moves on without a
                 // prompt.
                 var status = await Permissions.CheckStatusAsync<Permissions.LocationWhenInUse>();
-                await PermissionStatusMethod(status);
-                // The request runs even after a granted status, so a navigation may follow twice.
-                status = await Permissions.RequestAsync<Permissions.LocationWhenInUse>();
+                // Otherwise the answer to the request decides, so the page navigates once.
+                if (status != PermissionStatus.Granted)
+                    status = await Permissions.RequestAsync<Permissions.LocationWhenInUse>();
                 await PermissionStatusMethod(status);
             }
             catch (Exception e)

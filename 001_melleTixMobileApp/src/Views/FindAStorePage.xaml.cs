@@ -76,12 +76,10 @@ namespace _melleTix.MobileApp.Views
             {
                 Distance distance = mylocalmap.VisibleRegion.Radius;
                 ViewModels.FindAStoreViewModel viewModel = BindingContext as ViewModels.FindAStoreViewModel;
-                // The span in degrees halves for each extra kilometre of radius: 1 km gives 180, 3
-                // km gives 45.
-                var ZoomLevel = 360 / Math.Pow(2, distance.Kilometers);
                 if (apiCall >= 1 && radius != distance.Kilometers)
                 {
-                    MapSpan span1 = new MapSpan(mylocalmap.VisibleRegion.Center, ZoomLevel, ZoomLevel);
+                    // The visible region's own span in degrees goes with its centre.
+                    MapSpan span1 = new MapSpan(mylocalmap.VisibleRegion.Center, mylocalmap.VisibleRegion.LatitudeDegrees, mylocalmap.VisibleRegion.LongitudeDegrees);
                     viewModel.ZoomEvent(span1);
                 }
             }

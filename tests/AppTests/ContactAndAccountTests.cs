@@ -20,7 +20,7 @@ namespace AppTests
             var errors = Microsoft.AppCenter.Crashes.Crashes.Errors.Length;
             await Tap(home.SendMessageCommand);
             await WaitForPage<ContactUsViewModel>();
-            await Eventually(() => Microsoft.AppCenter.Crashes.Crashes.Errors.Skip(errors).Contains("Contact Us numbers: NullReferenceException"));
+            await Eventually(() => ErrorsSince(errors).Contains("Contact Us numbers: NullReferenceException"));
             Api.ContactUs = contactUs;
             await Back();
 

@@ -45,7 +45,7 @@ namespace AppTests
             try
             {
                 await Launch();
-                await Eventually(() => Microsoft.AppCenter.Crashes.Crashes.Errors.Skip(errors).Any(error => error.StartsWith("HomePage fill: ")));
+                await Eventually(() => ErrorsSince(errors).Any(error => error.StartsWith("HomePage fill: ")));
             }
             finally
             {

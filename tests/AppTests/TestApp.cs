@@ -156,6 +156,8 @@ namespace AppTests
         public static string[] AlertsSince(int count) => StandInScreen.Alerts.Skip(count).ToArray();
 
         public static string[] OpenedSince(int count) => StandInDevice.Opened.Skip(count).ToArray();
+
+        public static string[] ErrorsSince(int count) => Microsoft.AppCenter.Crashes.Crashes.Errors.Skip(count).ToArray();
     }
 
     [CollectionDefinition("app")]

@@ -50,7 +50,7 @@ namespace AppTests
             // A coupon gone from the wallet since the list was shown fails to open, and the others still open.
             var errors = Microsoft.AppCenter.Crashes.Crashes.Errors.Length;
             await Tap(wallet.ShowDetailCommand, new LoyaltyInfo { CouponId = 396 });
-            await Eventually(() => Microsoft.AppCenter.Crashes.Crashes.Errors.Skip(errors).Contains("Loyalty Detail Popup: InvalidOperationException"));
+            await Eventually(() => ErrorsSince(errors).Contains("Loyalty Detail Popup: InvalidOperationException"));
 
             var list = wallet.LoyaltyItems;
             var page = (DigitalWalletPage)await OnMain(() => CurrentPage);

@@ -6,7 +6,7 @@ namespace _melleTix.MobileApp.Views
 {
     public partial class HomePage : BasePage
     {
-        private sealed partial class k
+        private sealed partial class RewardsTemplate
         {
             /// <summary>
             /// Returns a new Grid each call, so every item gets its own view tree and bindings.

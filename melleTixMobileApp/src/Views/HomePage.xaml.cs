@@ -18,7 +18,7 @@ namespace _melleTix.MobileApp.Views
         {
             InitializeComponent();
             viewModel = BindingContext as HomePageViewModel;
-            Rewards.ItemTemplate = new DataTemplate(new k { parentValues = new object[] { this } }.LoadDataTemplate);
+            Rewards.ItemTemplate = new DataTemplate(new RewardsTemplate { parentValues = new object[] { this } }.LoadDataTemplate);
             WeeklyDealsList.ItemTemplate = CreateWeeklyDealsItemTemplate();
             ContactSupportFaq.Content = CreateContactSupportTemplate();
             PrivacyPolicyFaq.Content = CreatePrivacyPolicyTemplate();
@@ -35,7 +35,7 @@ namespace _melleTix.MobileApp.Views
         /// <summary>
         /// Builds a rewards card; the card's bindings look names up in these elements.
         /// </summary>
-        private sealed partial class k
+        private sealed partial class RewardsTemplate
         {
             internal object[] parentValues;
         }

@@ -66,17 +66,17 @@ namespace _melleTix.MobileApp.Helpers
         }
 
         /// <summary>
-        /// True only with full internet access, despite the variable name.
+        /// True only with full internet access.
         /// </summary>
         public bool CheckNetworkConnectivity()
         {
-            var isOfflineModeEnabled = false;
+            var isOnline = false;
             var current = Connectivity.NetworkAccess;
             if (current == NetworkAccess.Internet)
             {
-                isOfflineModeEnabled = true;
+                isOnline = true;
             }
-            return isOfflineModeEnabled;
+            return isOnline;
         }
 
         public void ShowPhoneDialer(string number)

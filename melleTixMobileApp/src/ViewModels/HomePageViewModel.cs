@@ -144,10 +144,10 @@ namespace _melleTix.MobileApp.ViewModels
             try
             {
                
-                    var link = (obj as WeeklyDeals);
-                    if (link.Link != null)
+                    var weeklyDeal = obj as WeeklyDeals;
+                    if (weeklyDeal.Link != null)
                     {
-                        await PageNavigator.NavigateTo<Tuple<string, string>>("WebPageViewModel", new Tuple<string, string>("Dreamy Deals", link.Link.ToString()), false);
+                        await PageNavigator.NavigateTo<Tuple<string, string>>("WebPageViewModel", new Tuple<string, string>("Dreamy Deals", weeklyDeal.Link.ToString()), false);
                     }
 
                 
@@ -165,9 +165,9 @@ namespace _melleTix.MobileApp.ViewModels
                
                 // Every pass overwrites ImageLink, so the home image, which shows the last seasonal
                 // deal, opens that deal's link; a tapped deal opens its own.
-                foreach (SeasonalDeals link in seasonalDealsList)
+                foreach (SeasonalDeals deal in seasonalDealsList)
                 {
-                    ImageLink = link.Link;
+                    ImageLink = deal.Link;
                 }
                 if (obj is SeasonalDeals tappedDeal)
                     ImageLink = tappedDeal.Link;
@@ -400,9 +400,9 @@ namespace _melleTix.MobileApp.ViewModels
                 if (SeasonalDealsList != null && SeasonalDealsList.Any())
                 {
                     // HomeImage ends up as the last seasonal deal's image.
-                    foreach (SeasonalDeals links in SeasonalDealsList)
+                    foreach (SeasonalDeals deal in SeasonalDealsList)
                     {
-                        HomeImage = links.Image;
+                        HomeImage = deal.Image;
                     }
                 }
             }

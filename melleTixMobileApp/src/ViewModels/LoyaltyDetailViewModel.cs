@@ -20,7 +20,7 @@ namespace _melleTix.MobileApp.ViewModels
         /// While false, a running countdown callback stops at its next tick without touching
         /// Activationtime.
         /// </summary>
-        private bool invalidateTimer;
+        private bool timerEnabled;
 
         LoyaltyInfo loyaltyInfo;
         public Command closepopup { get; private set; }
@@ -197,7 +197,7 @@ namespace _melleTix.MobileApp.ViewModels
                         await BusinessFacade.Instance.AcivateLoyaltyAsync();
                         FillActivationTime();
                         QRCodeVisible = true;
-                        invalidateTimer = true;
+                        timerEnabled = true;
                         UpdateLoyaltyProperties();
                     }
                 }
@@ -211,7 +211,7 @@ namespace _melleTix.MobileApp.ViewModels
         public void FillProperties()
         {
             // Set before FillActivationTime so a new timer is not stopped on its first tick.
-            invalidateTimer = true;
+            timerEnabled = true;
             Header1 = loyaltyInfo.FormattedDateDwallet;
             // Turns the encoded line feed in the name into a real line break for the header.
             Header3 = loyaltyInfo.CouponName.Replace("&#10;", Environment.NewLine);
@@ -245,7 +245,7 @@ namespace _melleTix.MobileApp.ViewModels
         /// </summary>
         public void CleanTimer()
         {
-            invalidateTimer = false;
+            timerEnabled = false;
         }
 
         public void FillActivationTime()
@@ -259,7 +259,7 @@ namespace _melleTix.MobileApp.ViewModels
             {
                 // Remaining time, e.g. expiry 15:31:00 at 14:00:30 gives 01:30:30.
                 couponActiveTime = BusinessFacade.Instance.ActiveLoyalty.ExpiryDate.Subtract(DateTime.Now);
-                if (couponActiveTime.TotalSeconds > 0 && invalidateTimer)
+                if (couponActiveTime.TotalSeconds > 0 && timerEnabled)
                 {
                     Device.BeginInvokeOnMainThread(() =>
                     {

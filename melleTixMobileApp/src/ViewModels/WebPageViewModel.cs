@@ -29,10 +29,10 @@ namespace _melleTix.MobileApp.ViewModels
         {
             // Expects a Tuple of title and address; any other type gives null here and then a
             // NullReferenceException.
-            var parameter1 = parameter as Tuple<string, string>;
+            var titleAndLink = parameter as Tuple<string, string>;
             // Throws UriFormatException if Item2 is not an absolute address.
-            Link = new Uri(parameter1.Item2);
-            Title = parameter1.Item1;
+            Link = new Uri(titleAndLink.Item2);
+            Title = titleAndLink.Item1;
         }
     }
 }

@@ -79,8 +79,8 @@ namespace _melleTix.MobileApp.Views
                 if (apiCall >= 1 && radius != distance.Kilometers)
                 {
                     // The visible region's own span in degrees goes with its centre.
-                    MapSpan span1 = new MapSpan(mylocalmap.VisibleRegion.Center, mylocalmap.VisibleRegion.LatitudeDegrees, mylocalmap.VisibleRegion.LongitudeDegrees);
-                    viewModel.ZoomEvent(span1);
+                    MapSpan span = new MapSpan(mylocalmap.VisibleRegion.Center, mylocalmap.VisibleRegion.LatitudeDegrees, mylocalmap.VisibleRegion.LongitudeDegrees);
+                    viewModel.ZoomEvent(span);
                 }
             }
         }

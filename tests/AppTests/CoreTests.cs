@@ -101,13 +101,13 @@ namespace AppTests
             var southEast = new GeoLocation { Latitude = 34.05, Longitude = -118.15 };
             foreach (var corners in new[] { (northWest, southEast), (southEast, northWest) })
             {
-                var stores = await Facade.StoreManager.GetStoreGetStoreInView(user, center, corners.Item1, corners.Item2);
+                var stores = await Facade.StoreManager.GetStoresInView(user, center, corners.Item1, corners.Item2);
                 Assert.Equal(new long[] { 202 }, stores.Select(store => store.FieldStoreNumber));
             }
             // A device whose decimal separator is a comma sends the same coordinates (the culture
             // goes back when this test returns).
             System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
-            Assert.Equal(new long[] { 202 }, (await Facade.StoreManager.GetStoreGetStoreInView(user, center, northWest, southEast)).Select(store => store.FieldStoreNumber));
+            Assert.Equal(new long[] { 202 }, (await Facade.StoreManager.GetStoresInView(user, center, northWest, southEast)).Select(store => store.FieldStoreNumber));
         }
 
         [Theory]

@@ -40,7 +40,7 @@ namespace MobileApp.Core.Manager
         /// order. Example: corners (10, 40) and (12, 38) as latitude, longitude give north 12,
         /// south 10, east 40, west 38.
         /// </summary>
-        public Task<List<Stores>> GetStoreGetStoreInView(GeoLocation userGeoLocation, GeoLocation centerGeoLocation, GeoLocation pointA, GeoLocation pointB)
+        public Task<List<Stores>> GetStoresInView(GeoLocation userGeoLocation, GeoLocation centerGeoLocation, GeoLocation pointA, GeoLocation pointB)
         {
             double east, west;
             double north, south;

@@ -257,7 +257,7 @@ namespace _melleTix.MobileApp.ViewModels
                     var _location = new GeoLocation { Latitude = Position.Latitude, Longitude = Position.Longitude };
                     // The cached user location is sent, not Position, so the call relies on it
                     // being set just above.
-                    var result = await BusinessFacade.Instance.StoreManager.GetStoreGetStoreInView(BusinessFacade.Instance.UserLocation, centerLocation, edge1Location, edge2Location);
+                    var result = await BusinessFacade.Instance.StoreManager.GetStoresInView(BusinessFacade.Instance.UserLocation, centerLocation, edge1Location, edge2Location);
                     if (result != null)
                     {
                         for (int i = 0; i < result.Count; i++)

@@ -11,6 +11,6 @@ namespace MobileApp.Core.Manager.Abstraction
         /// The centre and two edge points mark the visible map area; the user location is passed
         /// separately.
         /// </summary>
-        Task<List<Stores>> GetStoreGetStoreInView(GeoLocation userGeoLocation, GeoLocation centerGeoLocation, GeoLocation edge1GeoLocation, GeoLocation edge2GeoLocation);
+        Task<List<Stores>> GetStoresInView(GeoLocation userGeoLocation, GeoLocation centerGeoLocation, GeoLocation edge1GeoLocation, GeoLocation edge2GeoLocation);
     }
 }

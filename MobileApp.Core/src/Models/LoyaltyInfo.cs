@@ -121,16 +121,14 @@ namespace MobileApp.Core.Models
         {
             get
             {
-                var formatdate = DateFormat();
-                return formatdate;
+                return DateFormat();
             }
         }
         public string FormattedDateDwallet
         {
             get
             {
-                var formatdate = DateFormat();
-                return formatdate;
+                return DateFormat();
             }
         }
         /// <summary>
@@ -160,9 +158,7 @@ namespace MobileApp.Core.Models
         /// </summary>
         public string DateFormat()
         {
-            DateTime currentDate = ExpiryDate;
             string dayText = "";
-            bool isToday = true;
             int dayDifference = (int)(ExpiryDate.Date - DateTime.Now.Date).TotalDays;
 
 

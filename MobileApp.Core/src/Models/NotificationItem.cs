@@ -61,8 +61,7 @@ namespace MobileApp.Core.Models
                 // first 40 plus "...". A null message throws here.
                 if (NotificationMessage.Length > 40 && CouponRewardId > 0)
                 {
-                    var text = NotificationMessage.Substring(0, 40) + "...";
-                    return text;
+                    return NotificationMessage.Substring(0, 40) + "...";
                 }
                 else
                     return NotificationMessage;
@@ -100,8 +99,7 @@ namespace MobileApp.Core.Models
         {
             get
             {
-                var remainingDays = CalcExpiryDate.Subtract(DateTime.Now).Days + " d";
-                return remainingDays;
+                return CalcExpiryDate.Subtract(DateTime.Now).Days + " d";
             }
         }
     }

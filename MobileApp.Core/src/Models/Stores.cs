@@ -98,8 +98,7 @@ namespace MobileApp.Core.Models
             {
                 if (FieldStoreHours.Length > 0)
                 {
-                    string dayHours = FieldStoreHours;
-                    string[] allDays = dayHours.Split(';');
+                    string[] allDays = FieldStoreHours.Split(';');
                     var selectedDay = allDays[(int)DateTime.Now.DayOfWeek];
 
                     var arrHrMin = selectedDay.Split(',');
@@ -125,9 +124,7 @@ namespace MobileApp.Core.Models
                         open= arrHrMin[1].Substring(0, 1);
                     }
 
-                    var timeStr = "Opens At " + open + " AM";
-
-                    return timeStr;
+                    return "Opens At " + open + " AM";
                 }
                 return null;
             }

@@ -412,8 +412,7 @@ namespace _melleTix.MobileApp.ViewModels
                 ContactUsPhone = contactDetails.CustRelationNo;
                 CorporateOfficeNo = contactDetails.CorporateOfficeNo;
                 // Department is exposed as a one-item list holding the single department value.
-                var departmentList = new List<string>() { contactDetails.Department };
-                Department = departmentList;
+                Department = new List<string>() { contactDetails.Department };
             }
             catch (Exception e)
             {

@@ -199,8 +199,8 @@ namespace _melleTix.MobileApp.ViewModels
        {
             // A coordinate that fails to parse stays 0, and the lookup then runs around that
             // value.
-            var longitude = double.TryParse(SelectedStore.Longitude, NumberStyles.Float, CultureInfo.InvariantCulture, out double lon);
-            var latitude = double.TryParse(SelectedStore.Latitude, NumberStyles.Float, CultureInfo.InvariantCulture, out double lat);
+            double.TryParse(SelectedStore.Longitude, NumberStyles.Float, CultureInfo.InvariantCulture, out double lon);
+            double.TryParse(SelectedStore.Latitude, NumberStyles.Float, CultureInfo.InvariantCulture, out double lat);
             // Clearing the text goes through the setter, which also hides the result list since
             // the length drops below 3.
             SearchText = string.Empty;
@@ -254,7 +254,6 @@ namespace _melleTix.MobileApp.ViewModels
                         // the device lookup.
                         BusinessFacade.Instance.UserLocation = new GeoLocation { Latitude = _position.Latitude, Longitude = _position.Longitude };
                     }
-                    var _location = new GeoLocation { Latitude = Position.Latitude, Longitude = Position.Longitude };
                     // The cached user location is sent, not Position, so the call relies on it
                     // being set just above.
                     var result = await BusinessFacade.Instance.StoreManager.GetStoresInView(BusinessFacade.Instance.UserLocation, centerLocation, edge1Location, edge2Location);

@@ -190,7 +190,7 @@ namespace _melleTix.MobileApp.ViewModels
                 if (loadingStatus)
                 {                
                     //CLear Old coupons
-                    int couponsDeleted = await BusinessFacade.Instance.ClearOldCoupon();
+                    await BusinessFacade.Instance.ClearOldCoupon();
                    // The four loads run in parallel and must all finish before the home lists are
                    // filled from the facade.
                    await Task.WhenAll(BusinessFacade.Instance.GetNotifications(), BusinessFacade.Instance.GetAppConfigurables(), BusinessFacade.Instance.GetStoreDetails(),BusinessFacade.Instance.GetWalletDetails());
@@ -219,7 +219,7 @@ namespace _melleTix.MobileApp.ViewModels
             try
             {
                 //CLear Old notification
-                int notificationDeleted = await BusinessFacade.Instance.ClearOldNotification();
+                await BusinessFacade.Instance.ClearOldNotification();
                 await PageNavigator.NavigateTo("NotificationsViewModel");
             }
             catch (Exception e)

@@ -57,7 +57,7 @@ namespace _melleTix.MobileApp.ViewModels
                 {
                     // Makes the tapped coupon the active one before the detail page, whose view
                     // model reads it, is created.
-                    await BusinessFacade.Instance.SelectNotification((obj as NotificationItem).CouponRewardId);
+                    await BusinessFacade.Instance.SelectNotification(notificationitem.CouponRewardId);
                     await PopupNavigation.Instance.PushAsync(new Views.LoyaltyDetailPage(), true);
                 }
                 else

@@ -29,7 +29,7 @@ namespace _melleTix.MobileApp.Droid
             helper = new AnalyticsHelper();
 
             // Set a notification channel for Android Oreo and above
-            if ((int)global::Android.OS.Build.VERSION.SdkInt >= 26)
+            if (global::Android.OS.Build.VERSION.SdkInt >= global::Android.OS.BuildVersionCodes.O)
             {
                 // Notification channels exist only from API 26, so these defaults are set only
                 // there.

@@ -73,7 +73,7 @@ namespace _melleTix.MobileApp.Droid
         /// </summary>
         void CreateNotificationChannel()
         {
-            if ((int)global::Android.OS.Build.VERSION.SdkInt >= 26)
+            if (global::Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.O)
             {
                 string CHANNEL_ID = "JordanBlake";
                 string CHANNEL_NAME = "JordanBlake";

@@ -303,7 +303,7 @@ namespace _melleTix.MobileApp.ViewModels
                 Console.WriteLine($"{items.Count()} {WeeklyDealsList.Count} ");
                 if (items.Count() == 0)
                 {
-                    if(Device.RuntimePlatform=="iOS")
+                    if(Device.RuntimePlatform==Device.iOS)
                     WeeklyDealsList.Add(new WeeklyDeals());
                     // A threshold of -1 stops the list from asking for more items once a page
                     // comes back empty.
@@ -421,7 +421,7 @@ namespace _melleTix.MobileApp.ViewModels
                 RewardVisible = true;
                 // Rewards are listed soonest-expiring first.
                 RewardsList = new ObservableCollection<LoyaltyInfo>(rewardsList.OrderBy(item => item.ExpiryDate));
-                if(Device.RuntimePlatform=="iOS")
+                if(Device.RuntimePlatform==Device.iOS)
                     RewardsList.Add(new LoyaltyInfo());
 
             }

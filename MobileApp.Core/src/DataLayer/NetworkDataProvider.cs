@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Threading.Tasks;
 using MobileApp.Core.DataLayer.Abstraction;
+using MobileApp.Core.Helpers;
 using MobileApp.Core.Models;
 using Newtonsoft.Json;
 
@@ -22,7 +23,7 @@ namespace MobileApp.Core.DataLayer
 
         public Task<InitalResult> GetAppTokenAsync()
         {
-            return restService.GetAsync<InitalResult>(GetURL("melleTixApi/api/HandShake/GenerateUniqueId"));
+            return restService.GetAsync<InitalResult>(GetURL(RestUrls.Get99AppToken));
         }
 
         public Task SendAppInformationAsync(AppInfo appInfo)
@@ -35,12 +36,12 @@ namespace MobileApp.Core.DataLayer
                 UserToken = null
             };
 
-            return restService.PostAsync<string>(GetURL("melleTixApi/api/HandShake/InitiateHandShaking"), initiateHandShakeRequest);
+            return restService.PostAsync<string>(GetURL(RestUrls.SendAppInfo), initiateHandShakeRequest);
         }
 
         public Task<AppResourceResult> GetAppResourcesAsync()
         {
-            return restService.GetAsync<AppResourceResult>(GetURL("melleTixApi/api/Home/GetResources"));
+            return restService.GetAsync<AppResourceResult>(GetURL(RestUrls.GetResources));
         }
 
         public Task<List<LoyaltyInfo>> GetCouponDetailsAsync(string downloadDate, int offset, int count)
@@ -53,18 +54,18 @@ namespace MobileApp.Core.DataLayer
             };
 
 
-            return restService.GetAsyncWithParameter<List<LoyaltyInfo>>(GetURL("melleTixApi/api/Coupon/GetCouponDetails"), param);
+            return restService.GetAsyncWithParameter<List<LoyaltyInfo>>(GetURL(RestUrls.GetCoupon), param);
         }
 
         public Task SaveCustomerMessageAsync(ContactUsRequest contactUsRequest)
         {
-            return restService.PostAsync<string>(GetURL("melleTixApi/ContactUs/SendContactUsMessage"), contactUsRequest);
+            return restService.PostAsync<string>(GetURL(RestUrls.SendContactUsMessage), contactUsRequest);
         }
 
 
         public Task<List<ContactStore>> GetCustomerStoresAsync()
         {
-            return restService.GetAsync<List<ContactStore>>(GetURL("melleTixApi/api/Store/GetStoreLocation"));
+            return restService.GetAsync<List<ContactStore>>(GetURL(RestUrls.GetCustomerStore));
         }
 
         public Task<List<Stores>> GetNearByStore(GeoLocation location)
@@ -78,7 +79,7 @@ namespace MobileApp.Core.DataLayer
             };
 
 
-            return restService.GetAsyncWithParameter<List<Stores>>(GetURL("findastoreapi/stor-locator"), param);
+            return restService.GetAsyncWithParameter<List<Stores>>(GetURL(RestUrls.GetNearestStore), param);
         }
 
         public Task<List<Stores>> GetClosestStores(GeoLocation location)
@@ -91,13 +92,13 @@ namespace MobileApp.Core.DataLayer
             };
 
 
-            return restService.GetAsyncWithParameter<List<Stores>>(GetURL("findastoreapi/stores/nearbi"), param);
+            return restService.GetAsyncWithParameter<List<Stores>>(GetURL(RestUrls.GetClosestStore), param);
 
         }
 
         public Task<List<Stores>> GetStoreAttributes()
         {
-           return restService.GetAsync<List<Stores>>(GetURL("findastoreapi/store-attributes-list"));
+           return restService.GetAsync<List<Stores>>(GetURL(RestUrls.StoreAttributes));
         }
 
         public Task<List<Stores>> GetStoresInVisibleArea(GeoLocation userLocation,GeoLocation centerLocation,double north,double south,double east,double west)
@@ -117,7 +118,7 @@ namespace MobileApp.Core.DataLayer
             };
             // Uses the same endpoint as GetNearByStore; only the bounding box and map-centre
             // parameters differ.
-            return restService.GetAsyncWithParameter<List<Stores>>(GetURL("findastoreapi/stor-locator"), param);
+            return restService.GetAsyncWithParameter<List<Stores>>(GetURL(RestUrls.StoresInView), param);
         }
 
         public Task<List<NotificationItem>> GetNotifications(string downloadDate)
@@ -130,7 +131,7 @@ namespace MobileApp.Core.DataLayer
             };
             // This path starts with a slash, so together with the base URL it produces a double
             // slash.
-            return restService.GetAsyncWithParameter<List<NotificationItem>>(GetURL("/melleTixApi/api/Notification/GetPushNotifications"),param );
+            return restService.GetAsyncWithParameter<List<NotificationItem>>(GetURL(RestUrls.GetNotification),param );
         }
 
          /// <summary>
@@ -138,7 +139,7 @@ namespace MobileApp.Core.DataLayer
          /// </summary>
          private string GetURL(string api)
         {
-            return Helpers.RestUrls.BaseURL + api;
+            return RestUrls.BaseURL + api;
          }
 
         public Task<List<SeasonalDeals>> GetSeasonalDeals(int offset, int count)
@@ -150,7 +151,7 @@ namespace MobileApp.Core.DataLayer
                 {"count", count.ToString() },
 
             };
-            return restService.GetAsyncWithParameter<List<SeasonalDeals>>(GetURL("melleTixApi/api/Coupon/GetSeasonalDeals"), param);
+            return restService.GetAsyncWithParameter<List<SeasonalDeals>>(GetURL(RestUrls.GetSeasonalDeals), param);
 
         }
 
@@ -161,7 +162,7 @@ namespace MobileApp.Core.DataLayer
                 {"offset", offset.ToString() },
                 {"count", count.ToString() }
             };
-            return restService.GetAsyncWithParameter<List<WeeklyDeals>>(GetURL("melleTixApi/api/Coupon/GetWeeklyDeals"), param);
+            return restService.GetAsyncWithParameter<List<WeeklyDeals>>(GetURL(RestUrls.GetWeeklyDeals), param);
         }
 
         public Task<List<LoyaltyInfo>> GetWalletCouponsAsync(string lastDownloadDate)
@@ -170,12 +171,12 @@ namespace MobileApp.Core.DataLayer
             {
                 { "date",lastDownloadDate }
             };
-            return restService.GetAsyncWithParameter<List<LoyaltyInfo>>(GetURL("melleTixApi/api/Coupon/GetWalletCouponDetails"), param);
+            return restService.GetAsyncWithParameter<List<LoyaltyInfo>>(GetURL(RestUrls.GetWalletCoupons), param);
         }
 
         public Task<ContactUsDetails> GetContactDetails()
         {
-            return restService.GetAsync<ContactUsDetails>(GetURL("melleTixApi/ContactUs/GetContactUsDetails"));
+            return restService.GetAsync<ContactUsDetails>(GetURL(RestUrls.GetContactDetails));
         }
     }
 }

@@ -5,6 +5,7 @@ using MobileApp.Core.DataLayer;
 using MobileApp.Core.DataLayer.Abstraction;
 using MobileApp.Core.DataLayer.Repository;
 using MobileApp.Core.DataLayer.Repository.Abstraction;
+using MobileApp.Core.Helpers;
 using MobileApp.Core.Helpers.Abstraction;
 using MobileApp.Core.Manager;
 using MobileApp.Core.Models;
@@ -145,7 +146,7 @@ namespace MobileApp.Core
         {
             List<LoyaltyInfo> couponInfo = new List<LoyaltyInfo>();
 
-            var downloadDate = await GetAppConfigValueAsync("LastDownloadDate");
+            var downloadDate = await GetAppConfigValueAsync(AppConfigs.LastDownloadDate);
 
             //First Time , No Dates to be sent
             if (string.IsNullOrEmpty(downloadDate))
@@ -177,7 +178,7 @@ namespace MobileApp.Core
             // The timestamp is saved only once the coupons are persisted, so a failed request or
             // insert asks for those coupons again next time.
             if (couponInfo != null)
-                await appconfigProvider.SetValue("LastDownloadDate", downloadDate);
+                await appconfigProvider.SetValue(AppConfigs.LastDownloadDate, downloadDate);
             return couponInfo;
 
         }
@@ -210,7 +211,7 @@ namespace MobileApp.Core
             SeasonalSavings = appResources?.seasonalSavings;
 
             bool notificationStatus;
-            if (bool.TryParse(await GetAppConfigValueAsync("NotificationRecieved"), out notificationStatus))
+            if (bool.TryParse(await GetAppConfigValueAsync(AppConfigs.NotificationRecieved), out notificationStatus))
             {
                 HasNewNotification = notificationStatus;
             }
@@ -265,8 +266,8 @@ namespace MobileApp.Core
                 if (savetoDb)
                 {
                     Console.WriteLine("!!!!!!!if (savetoDb)");
-                    await appconfigProvider.SetValue("PushToken", token);
-                    await appconfigProvider.SetValue("AppState", AppState.RecievedPushToken.ToString());
+                    await appconfigProvider.SetValue(AppConfigs.PushToken, token);
+                    await appconfigProvider.SetValue(AppConfigs.AppState, AppState.RecievedPushToken.ToString());
                     appState = AppState.RecievedPushToken;
                 }
 
@@ -274,7 +275,7 @@ namespace MobileApp.Core
                 if (string.IsNullOrEmpty(token))
                 {
                     Console.WriteLine("string.IsNullOrEmpty( token)");
-                    token = await GetAppConfigValueAsync("PushToken");
+                    token = await GetAppConfigValueAsync(AppConfigs.PushToken);
                 }
 
                 if (platformHelper.CheckNetworkConnectivity() && !string.IsNullOrEmpty(token))
@@ -290,7 +291,7 @@ namespace MobileApp.Core
                         await apiProvider.SendAppInformationAsync(appinfo);
                         appState = AppState.SendPushTokenComplete;
                         //save values to the database
-                        await appconfigProvider.SetValue("AppState", appState.ToString());
+                        await appconfigProvider.SetValue(AppConfigs.AppState, appState.ToString());
                     }
                 }
                 Console.WriteLine("!!!!! Completed");
@@ -311,7 +312,7 @@ namespace MobileApp.Core
             HasNewNotification = false;
             // The returned task is not awaited, so the flag write may finish after this method
             // returns.
-            appconfigProvider.SetValue("NotificationRecieved", false.ToString());
+            appconfigProvider.SetValue(AppConfigs.NotificationRecieved, false.ToString());
             return notificationRepository.GetNotifications(DateTime.Now);
         }
 
@@ -321,7 +322,7 @@ namespace MobileApp.Core
             // persisted.
             HasNewNotification = true;
             BusinessFacadeCallBack?.NewNotificationRecieved();
-            return appconfigProvider.SetValue("NotificationRecieved", status.ToString());
+            return appconfigProvider.SetValue(AppConfigs.NotificationRecieved, status.ToString());
         }
 
         public Task RemoveNotification(NotificationItem notificationitem)
@@ -338,11 +339,11 @@ namespace MobileApp.Core
         /// </summary>
         private async Task Get99AppToken()
         {
-            AppToken99 = await GetAppConfigValueAsync("99AppToken");
+            AppToken99 = await GetAppConfigValueAsync(AppConfigs.AppToken99);
             if (string.IsNullOrEmpty(AppToken99))
             {
                 AppToken99 = (await networkDataProvider.GetAppTokenAsync()).UniqueID;
-                await appconfigProvider.SetValue("99AppToken", AppToken99);
+                await appconfigProvider.SetValue(AppConfigs.AppToken99, AppToken99);
             }
         }
 
